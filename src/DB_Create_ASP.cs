@@ -11,6 +11,7 @@ using System.Linq;
 using MySql.Data.MySqlClient;
 using System.Windows.Forms;
 using System.IO;
+using System.Configuration;
 using System.Data;
 
 namespace update2
@@ -30,7 +31,7 @@ namespace update2
         public DB_Create_ASP(string astrDbName)
         {
             strDbName = astrDbName;
-            conn = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};charset=euckr;allow user variables=true;", "203.0.113.10", "mysql", "app_user", "<db-password-1>"));
+            conn = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};charset=euckr;allow user variables=true;", ConfigurationManager.AppSettings["CentralServer"], "mysql", "app_user", "<db-password-1>"));
             comm = new MySqlCommand();
             comm.Connection = conn;
             adapter = new MySqlDataAdapter(comm);
@@ -176,7 +177,7 @@ namespace update2
 
         private void ConnectStructData()
         {
-            connStruct = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};charset=euckr;allow user variables=true;", "203.0.113.10", strSchemaDbName, "schema_user", "<db-password-3>"));
+            connStruct = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};charset=euckr;allow user variables=true;", ConfigurationManager.AppSettings["CentralServer"], strSchemaDbName, "schema_user", "<db-password-3>"));
             commStruct = new MySqlCommand();
             commStruct.Connection = connStruct;
             adapterStruct = new MySqlDataAdapter(commStruct);

@@ -3,7 +3,7 @@
  * passes. The constructor opens an administrative connection whose default database is mysql.
  * MakeDatabase creates the database if it is missing, writes a database grant and, when absent, a
  * login named after it, switches to it and, when no Admin table exists, calls createTable.
- * createTable reads the easy_init template from a fixed server, copies every table definition,
+ * createTable reads the easy_init template from the settings' template server, copies every table definition,
  * empties the tables, fills seven of them through settingData and closes both connections. Errors
  * go to err.log.
  */
@@ -12,6 +12,7 @@ using System.Linq;
 using MySql.Data.MySqlClient;
 using System.Windows.Forms;
 using System.IO;
+using System.Configuration;
 using System.Data;
 
 namespace update2
@@ -224,9 +225,9 @@ namespace update2
 
         private void ConnectStructData()
         {
-            // The template is always read from this fixed server and port, whatever server the
-            // constructor was given.
-            connStruct = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=euckr;allow user variables=true;", "203.0.113.20", strSchemaDbName, "app_user", "<db-password-2>", "11000"));
+            // The template is always read from the settings' template server and port, whatever
+            // server the constructor was given.
+            connStruct = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=euckr;allow user variables=true;", ConfigurationManager.AppSettings["TemplateServer"], strSchemaDbName, "app_user", "<db-password-2>", ConfigurationManager.AppSettings["TemplatePort"]));
             commStruct = new MySqlCommand();
             commStruct.Connection = connStruct;
             adapterStruct = new MySqlDataAdapter(commStruct);

@@ -5,6 +5,7 @@
  * err_update.log and become a false or empty result instead of an exception.
  */
 using System;
+using System.Configuration;
 using System.Data;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
@@ -34,7 +35,7 @@ namespace update2
             // logged and yields false.
             try
             {
-                string constr = "SERVER=203.0.113.10;Database=easypanme;Uid=app_user;Pwd=<db-password-1>;allow user variables=true;charset=utf8;";
+                string constr = "SERVER=" + ConfigurationManager.AppSettings["CentralServer"] + ";Database=easypanme;Uid=app_user;Pwd=<db-password-1>;allow user variables=true;charset=utf8;";
 
                 conn = new MySqlConnection();
                 com = new MySqlCommand();

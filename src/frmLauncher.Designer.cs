@@ -25,6 +25,9 @@ namespace update2
             this.picture_NoLoading = new System.Windows.Forms.PictureBox();
             this.picBackground = new System.Windows.Forms.PictureBox();
             this.panelHome2 = new TransPanel(this.components);
+            this.panelNoticeDetail = new TransPanel(this.components);
+            this.panelUpdateDetail = new TransPanel(this.components);
+            this.panelAd = new TransPanel(this.components);
             this.panelCompanyInfo = new TransPanel(this.components);
             this.transHome = new TransPanel(this.components);
             this.panelBuyHistory = new TransPanel(this.components);
@@ -140,6 +143,36 @@ namespace update2
             this.panelHome2.TabIndex = 16;
             this.panelHome2.Click += new System.EventHandler(this.panelHome2_Click);
             // 
+            // panelNoticeDetail
+            // 
+            this.panelNoticeDetail.BackColor = System.Drawing.Color.Transparent;
+            this.panelNoticeDetail.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.panelNoticeDetail.Location = new System.Drawing.Point(212, 121);
+            this.panelNoticeDetail.Name = "panelNoticeDetail";
+            this.panelNoticeDetail.Size = new System.Drawing.Size(150, 26);
+            this.panelNoticeDetail.TabIndex = 20;
+            this.panelNoticeDetail.Click += new System.EventHandler(this.panelNoticeDetail_Click);
+            // 
+            // panelUpdateDetail
+            // 
+            this.panelUpdateDetail.BackColor = System.Drawing.Color.Transparent;
+            this.panelUpdateDetail.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.panelUpdateDetail.Location = new System.Drawing.Point(368, 121);
+            this.panelUpdateDetail.Name = "panelUpdateDetail";
+            this.panelUpdateDetail.Size = new System.Drawing.Size(150, 26);
+            this.panelUpdateDetail.TabIndex = 21;
+            this.panelUpdateDetail.Click += new System.EventHandler(this.panelUpdateDetail_Click);
+            // 
+            // panelAd
+            // 
+            this.panelAd.BackColor = System.Drawing.Color.Transparent;
+            this.panelAd.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.panelAd.Location = new System.Drawing.Point(524, 82);
+            this.panelAd.Name = "panelAd";
+            this.panelAd.Size = new System.Drawing.Size(264, 118);
+            this.panelAd.TabIndex = 22;
+            this.panelAd.Click += new System.EventHandler(this.panelAd_Click);
+            // 
             // panelCompanyInfo
             // 
             this.panelCompanyInfo.BackColor = System.Drawing.Color.Transparent;
@@ -230,6 +263,9 @@ namespace update2
             this.ClientSize = new System.Drawing.Size(800, 600);
             this.Controls.Add(this.panelNoLogin);
             this.Controls.Add(this.panelHome2);
+            this.Controls.Add(this.panelNoticeDetail);
+            this.Controls.Add(this.panelUpdateDetail);
+            this.Controls.Add(this.panelAd);
             this.Controls.Add(this.btnStart);
             this.Controls.Add(this.tbPass);
             this.Controls.Add(this.tbId);
@@ -274,6 +310,9 @@ namespace update2
         private System.Windows.Forms.TextBox tbPass;
         private System.Windows.Forms.PictureBox btnStart;
         private TransPanel panelHome2;
+        private TransPanel panelNoticeDetail;
+        private TransPanel panelUpdateDetail;
+        private TransPanel panelAd;
         private System.Windows.Forms.WebBrowser browser;
         private System.Windows.Forms.PictureBox panelNoLogin;
         private System.Windows.Forms.PictureBox picture_NoLoading;

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -18,10 +19,10 @@ namespace update2
 {
     public partial class frmLauncher : Form
     {
-        String uri = "http://www.salesdesk.example/download/program/";
+        String uri = ConfigurationManager.AppSettings["UpdateUri"];
         String regist = "SOFTWARE\\";
         String strExe = "sollerex2015";
-        String strNoticeUrl = "https://www.salesdesk.example/notice_main_update.php";
+        String strNoticeUrl = ConfigurationManager.AppSettings["NoticeUrl"];
         String app = Application.StartupPath;
         String folder = Application.StartupPath + "\\Temp\\";
 
@@ -1122,7 +1123,7 @@ namespace update2
             {
                 // KT 클라우드
                 case "KT":
-                    DB_Create_Ucloud_kt create = new DB_Create_Ucloud_kt(mdbpoint, databaseIp, databasePort);
+                    DB_Create_AWS create = new DB_Create_AWS(mdbpoint, databaseIp, databasePort);
                     create.MakeDatabase();
                     break;
                 // AWS 클라우드
@@ -1162,7 +1163,7 @@ namespace update2
         }
         private void MysqlConnect()
         {
-            String strConnection = "SERVER=203.0.113.10;Database=" + mdbpoint + ";Uid=DB_USER_PLACEHOLDER;Pwd=DB_PASSWORD_PLACEHOLDER;charset=utf8;";
+            String strConnection = "SERVER=" + ConfigurationManager.AppSettings["CentralServer"] + ";Database=" + mdbpoint + ";Uid=DB_USER_PLACEHOLDER;Pwd=DB_PASSWORD_PLACEHOLDER;charset=utf8;";
             if (databaseType == "KT")
             {
                 strConnection = string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=utf8;allow user variables=true;", databaseIp, mdbpoint, mdbpoint, "DB_PASSWORD_PLACEHOLDER", databasePort);
