@@ -624,10 +624,10 @@ namespace update2
         {
             try
             {
-                string root = Path.GetFullPath(baseDir).TrimEnd('\\');
-                string full = Path.GetFullPath(path).TrimEnd('\\');
+                string root = Path.GetFullPath(baseDir).TrimEnd(Path.DirectorySeparatorChar);
+                string full = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar);
                 return full.Equals(root, StringComparison.OrdinalIgnoreCase) ||
-                    full.StartsWith(root + "\\", StringComparison.OrdinalIgnoreCase);
+                    full.StartsWith(root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
             }
             catch
             {
@@ -641,35 +641,6 @@ namespace update2
             {
                 System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(folder);
                 if (di.Exists)
-                {
-                    if (di.GetDirectories().Length != 0)
-                    {
-                        for (int a = 0; a < di.GetDirectories().Length; a++)
-                        {
-                            directory(di.GetDirectories()[a]);
-                        }
-                    }
-                    else
-                    {
-                        directory(di);
-                    }
-                }
-            }
-            catch { }
-        }
-
-        private void directory(System.IO.DirectoryInfo di)
-        {
-            try
-            {
-                if (di.GetDirectories().Length != 0)
-                {
-                    for (int a = 0; a < di.GetDirectories().Length; a++)
-                    {
-                        directory(di.GetDirectories()[a]);
-                    }
-                }
-                else
                 {
                     di.Delete(true);
                 }

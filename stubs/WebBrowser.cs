@@ -8,7 +8,6 @@
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace System.Windows.Forms
@@ -20,7 +19,6 @@ namespace System.Windows.Forms
             public string Title { get; internal set; }
         }
 
-        readonly SynchronizationContext ui = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
         Task loads = Task.FromResult(0);
         Uri url;
 
@@ -36,6 +34,10 @@ namespace System.Windows.Forms
             set
             {
                 url = value;
+                if (!IsHandleCreated)
+                {
+                    CreateHandle(); // DocumentCompleted comes back to the thread that owns it
+                }
                 loads = loads.ContinueWith(previous => Load(value));
             }
         }
@@ -56,14 +58,14 @@ namespace System.Windows.Forms
                 {
                 }
             }
-            ui.Post(state =>
+            BeginInvoke(new MethodInvoker(() =>
             {
                 Document = page;
                 if (DocumentCompleted != null)
                 {
                     DocumentCompleted(this, new WebBrowserDocumentCompletedEventArgs(address));
                 }
-            }, null);
+            }));
         }
     }
 }
