@@ -3,9 +3,9 @@
  * passes. The constructor opens an administrative connection whose default database is mysql.
  * MakeDatabase creates the database if it is missing, writes a database grant and, when absent, a
  * login named after it, switches to it and, when no Admin table exists, calls createTable.
- * createTable reads the easy_init template from the settings' template server, copies every table definition,
- * empties the tables, fills seven of them through settingData and closes both connections. Errors
- * go to err.log.
+ * createTable reads the easy_init template from the template server in the settings, copies every
+ * table definition, empties the tables, fills seven of them through settingData and closes both
+ * connections. Errors go to err.log.
  */
 using System;
 using System.Linq;
