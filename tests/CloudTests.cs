@@ -43,13 +43,6 @@ namespace Tests
             File.WriteAllText(Path.Combine(Dir, "probe.xml"), "<probe><basic><select>" + select + "</select></basic></probe>");
         }
 
-        static void Login(Form launcher, string id, string pass)
-        {
-            Get<TextBox>(launcher, "tbId").Text = id;
-            Get<TextBox>(launcher, "tbPass").Text = pass;
-            Call(launcher, "btnStart_Click", null, EventArgs.Empty);
-        }
-
         [Fact]
         public void J5_TheTenantDatabaseIsCreatedFromTheTemplateAndItsUserLogsIn()
         {

@@ -134,6 +134,14 @@ namespace Tests
             typeof(Control).GetMethod("OnClick", Any).Invoke(Get<Control>(form, control), new object[] { EventArgs.Empty });
         }
 
+        /// <summary>Types the pair into the id and password fields and presses the start button.</summary>
+        public static void Login(Form launcher, string id, string pass)
+        {
+            Get<TextBox>(launcher, "tbId").Text = id;
+            Get<TextBox>(launcher, "tbPass").Text = pass;
+            Call(launcher, "btnStart_Click", null, EventArgs.Empty);
+        }
+
         /// <summary>Pumps the UI thread until the condition holds or the seconds pass.</summary>
         public static bool WaitFor(Func<bool> condition, double seconds = 15)
         {

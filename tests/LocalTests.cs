@@ -115,13 +115,6 @@ namespace Tests
             Assert.True(launcher.WaitForExit(10000));
         }
 
-        static void Login(Form launcher, string id, string pass)
-        {
-            Get<TextBox>(launcher, "tbId").Text = id;
-            Get<TextBox>(launcher, "tbPass").Text = pass;
-            Call(launcher, "btnStart_Click", null, EventArgs.Empty);
-        }
-
         [Fact]
         public void TheAdminsPairStartsTheProductAsAdmin()
         {
