@@ -114,8 +114,7 @@ namespace Tests
 
         public static T Get<T>(object target, string name)
         {
-            Type type = target as Type ?? target.GetType();
-            return (T)type.GetField(name, Any).GetValue(target is Type ? null : target);
+            return (T)target.GetType().GetField(name, Any).GetValue(target);
         }
 
         public static void Set(object target, string name, object value)
