@@ -38,8 +38,8 @@ namespace update2
         String strCompanyName = "";
         String strPersonName = "";
         String strAddress = "";
-        String strMasterId = "MASTER_ID_PLACEHOLDER";
-        String strMasterPass = "MASTER_PASSWORD_PLACEHOLDER";
+        String strMasterId = ConfigurationManager.AppSettings["MasterId"];
+        String strMasterPass = ConfigurationManager.AppSettings["MasterPass"];
         String strAdminId = "";
         String strAdminPass = "";
 
@@ -471,7 +471,13 @@ namespace update2
             try
             {
                 // 버튼 사용 막기
-                btnStart.Enabled = btnStart.Visible = false;
+                this.Invoke(
+                    new MethodInvoker(
+                        delegate () {
+                            btnStart.Enabled = btnStart.Visible = false;
+                        }
+                    )
+                );
 
                 //////////////////////////////////////////////////////////
                 // 데이타셋
@@ -595,14 +601,18 @@ namespace update2
             }
             catch { }
 
-            // 버튼 사용 허용
-            this.Invoke(
-                new MethodInvoker(
-                    delegate () {
-                        btnStart.Enabled = btnStart.Visible = true;
-                    }
-                )
-            );
+            // 버튼 사용 허용 (로그인으로 창이 닫혔으면 하지 않음)
+            try
+            {
+                this.Invoke(
+                    new MethodInvoker(
+                        delegate () {
+                            btnStart.Enabled = btnStart.Visible = true;
+                        }
+                    )
+                );
+            }
+            catch { }
         }
 
         private void copy_file(string filename, string directory)
@@ -661,6 +671,7 @@ namespace update2
             }
             catch
             {
+                throw;
             }
         }
 
@@ -693,7 +704,7 @@ namespace update2
                         }
                         else
                         {
-                            Application.Exit();
+                            Environment.Exit(0);
                         }
                     }
                 }
@@ -767,6 +778,10 @@ namespace update2
                     catch (Exception e)
                     {
                         classException.exception(e.ToString());
+                        if (conn != null)
+                        {
+                            conn.Close();
+                        }
                         frmOffieMessage frm = new frmOffieMessage(mdbpoint);
                         frm.ShowDialog();
                         default_setting();
@@ -1050,6 +1065,7 @@ namespace update2
 
             if (officenum == "")
             {
+                db.disconnect();
                 this.panelNoLogin.Visible = this.btnStart.Visible = true;
                 return;
             }
@@ -1134,14 +1150,14 @@ namespace update2
         }
         private void MysqlConnect()
         {
-            String strConnection = "SERVER=" + ConfigurationManager.AppSettings["CentralServer"] + ";Database=" + mdbpoint + ";Uid=DB_USER_PLACEHOLDER;Pwd=DB_PASSWORD_PLACEHOLDER;charset=utf8;";
+            String strConnection = "SERVER=" + ConfigurationManager.AppSettings["CentralServer"] + ";Database=" + mdbpoint + ";Uid=" + ConfigurationManager.AppSettings["TenantUser"] + ";Pwd=" + ConfigurationManager.AppSettings["TenantPassword"] + ";charset=utf8;";
             if (databaseType == "KT")
             {
-                strConnection = string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=utf8;allow user variables=true;", databaseIp, mdbpoint, mdbpoint, "DB_PASSWORD_PLACEHOLDER", databasePort);
+                strConnection = string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=utf8;allow user variables=true;", databaseIp, mdbpoint, mdbpoint, ConfigurationManager.AppSettings["TenantPassword"], databasePort);
             }
             if (databaseType == "AWS")
             {
-                strConnection = string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=utf8;allow user variables=true;", databaseIp, mdbpoint, mdbpoint, "DB_PASSWORD_PLACEHOLDER", databasePort);
+                strConnection = string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=utf8;allow user variables=true;", databaseIp, mdbpoint, mdbpoint, ConfigurationManager.AppSettings["TenantPassword"], databasePort);
             }
             Myconn = new MySqlConnection(strConnection);
             Mycomm = new MySqlCommand();
