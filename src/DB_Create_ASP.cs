@@ -31,7 +31,7 @@ namespace update2
         public DB_Create_ASP(string astrDbName)
         {
             strDbName = astrDbName;
-            conn = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};charset=euckr;allow user variables=true;", ConfigurationManager.AppSettings["CentralServer"], "mysql", "app_user", "<db-password-1>"));
+            conn = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};charset=euckr;allow user variables=true;", ConfigurationManager.AppSettings["CentralServer"], "mysql", ConfigurationManager.AppSettings["CentralUser"], ConfigurationManager.AppSettings["CentralPassword"]));
             comm = new MySqlCommand();
             comm.Connection = conn;
             adapter = new MySqlDataAdapter(comm);
@@ -55,12 +55,12 @@ namespace update2
                 // Clears parameters left on the shared command. The @dbName set here is reused by
                 // the grant count and the REPLACE below.
                 comm.Parameters.Clear();
-                comm.Parameters.AddWithValue("@dbPattern", strDbName + "%");
+                comm.Parameters.AddWithValue("@dbPattern", strDbName.Replace("\\", "\\\\").Replace("_", "\\_").Replace("%", "\\%"));
                 comm.Parameters.AddWithValue("@dbName", strDbName);
 
-                // The pattern is a prefix match, and ExecuteScalar gives null only when no
-                // database name matches. For shop1, an existing shop12 also returns a row, so
-                // creation is skipped.
+                // The pattern is the name with LIKE's wildcards escaped, so ExecuteScalar gives null
+                // only when no database has exactly this name. An existing shop12 or shopX1 doesn't
+                // stand for shop_1.
                 comm.CommandText = "show databases like @dbPattern;";
                 object obj = comm.ExecuteScalar();
                 if (obj == null)
@@ -105,8 +105,18 @@ namespace update2
             catch (Exception err)
             {
                 exception(err.ToString());
+                return false;
             }
-            // Returns true whether or not a step failed. Failures show up only in err.log.
+            finally
+            {
+                // Closes both connections also when createTable doesn't run or a step fails.
+                conn.Close();
+                if (connStruct != null)
+                {
+                    connStruct.Close();
+                }
+            }
+            // Returns false when a step failed; the failure is written to err.log.
             return true;
         }
         /// <summary>
@@ -177,7 +187,7 @@ namespace update2
 
         private void ConnectStructData()
         {
-            connStruct = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};charset=euckr;allow user variables=true;", ConfigurationManager.AppSettings["CentralServer"], strSchemaDbName, "schema_user", "<db-password-3>"));
+            connStruct = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};charset=euckr;allow user variables=true;", ConfigurationManager.AppSettings["CentralServer"], strSchemaDbName, ConfigurationManager.AppSettings["SchemaUser"], ConfigurationManager.AppSettings["SchemaPassword"]));
             commStruct = new MySqlCommand();
             commStruct.Connection = connStruct;
             adapterStruct = new MySqlDataAdapter(commStruct);
@@ -262,9 +272,9 @@ namespace update2
                             }
                             else
                             {
-                                // All other types are sent as text, so a null in such a column is
-                                // inserted as an empty string.
-                                comm.Parameters.AddWithValue("@" + dtStruct.Columns[j].ColumnName, dr[j].ToString());
+                                // All other types are sent as they were read, so a null stays NULL
+                                // and a flag or a blob keeps its value.
+                                comm.Parameters.AddWithValue("@" + dtStruct.Columns[j].ColumnName, dr[j]);
                             }
                         }
 
@@ -281,7 +291,12 @@ namespace update2
                             parameterlist += "\n" + comm.Parameters.Count + "|" + par.ParameterName + " = " + par.Value;
                         }
                         exception("dt라인넘버:" + i + "?\n" + parameterlist + "\n" + strTableName + "|" + dtStruct.Columns[0].ColumnName + "(" + dtStruct.Columns[0].DataType.Name + ") " + dr[0].ToString() + "    " + err.Message + "(" + i + ")\n" + err.ToString());
-                        comm.ExecuteNonQuery();
+                        // A second failure of the row is not logged again, and the next rows go on.
+                        try
+                        {
+                            comm.ExecuteNonQuery();
+                        }
+                        catch { }
                     }
                 }
             }

@@ -36,7 +36,7 @@ namespace update2
             // The port comes from the caller, so each tenant server can listen on its own port.
             // The open below sits outside any try, so a connection failure throws from the
             // constructor.
-            conn = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=euckr;allow user variables=true;", strDBIP, "mysql", "app_user", "<db-password-2>", strPort));
+            conn = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=euckr;allow user variables=true;", strDBIP, "mysql", ConfigurationManager.AppSettings["CloudAdminUser"], ConfigurationManager.AppSettings["CloudAdminPassword"], strPort));
          
             comm = new MySqlCommand();
             comm.Connection = conn;
@@ -59,12 +59,13 @@ namespace update2
                 // Clears parameters left on the shared command. @dbName is reused by both count
                 // queries and both REPLACE statements below.
                 comm.Parameters.Clear();
-                comm.Parameters.AddWithValue("@dbPattern", strDbName + "%");
+                comm.Parameters.AddWithValue("@dbPattern", strDbName.Replace("\\", "\\\\").Replace("_", "\\_").Replace("%", "\\%"));
                 comm.Parameters.AddWithValue("@dbName", strDbName);
+                comm.Parameters.AddWithValue("@loginPassword", ConfigurationManager.AppSettings["CloudLoginPassword"]);
 
-                // The pattern is a prefix match, and ExecuteScalar gives null only when no
-                // database name matches. For shop1, an existing shop12 also returns a row, so
-                // creation is skipped.
+                // The pattern is the name with LIKE's wildcards escaped, so ExecuteScalar gives null
+                // only when no database has exactly this name. An existing shop12 or shopX1 doesn't
+                // stand for shop_1.
                 comm.CommandText = "show databases like @dbPattern;";
                 object obj = comm.ExecuteScalar();
                 if (obj == null)
@@ -91,6 +92,10 @@ namespace update2
                 ('%', @dbName, @dbName, 'Y', 'Y', 'Y', 'Y', 'Y', 'Y', 'N', 'Y', 'Y', 'Y', 'Y', 'Y', 'Y', 'Y', 'Y', 'N', 'N', 'Y', 'Y');
                 ";
                     comm.ExecuteNonQuery();
+
+                    // The grant takes effect also for a login that exists already.
+                    comm.CommandText = "flush privileges";
+                    comm.ExecuteNonQuery();
                 }
 
                 // The login row is added only when no account of that name exists for any host.
@@ -113,7 +118,7 @@ namespace update2
                                                       ssl_cipher, x509_issuer, x509_subject, max_questions, max_updates, 
                                                       max_connections, max_user_connections, plugin, authentication_string, password_expired)
                                                     VALUES
-                                                      ('%', @dbName, password('<db-password-3>'), 
+                                                      ('%', @dbName, password(@loginPassword), 
                                                       'N', 'N', 'N', 'N', 'N',
                                                       'N', 'N', 'N', 'N', 'N',
                                                       'N', 'N', 'N', 'N', 'N', 
@@ -150,8 +155,18 @@ namespace update2
             catch (Exception err)
             {
                 exception(err.ToString());
+                return false;
             }
-            // Returns true whether or not a step failed. Failures show up only in err.log.
+            finally
+            {
+                // Closes both connections also when createTable doesn't run or a step fails.
+                conn.Close();
+                if (connStruct != null)
+                {
+                    connStruct.Close();
+                }
+            }
+            // Returns false when a step failed; the failure is written to err.log.
             return true;
         }
         /// <summary>
@@ -227,7 +242,7 @@ namespace update2
         {
             // The template is always read from the settings' template server and port, whatever
             // server the constructor was given.
-            connStruct = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=euckr;allow user variables=true;", ConfigurationManager.AppSettings["TemplateServer"], strSchemaDbName, "app_user", "<db-password-2>", ConfigurationManager.AppSettings["TemplatePort"]));
+            connStruct = new MySqlConnection(string.Format("Host={0};Database={1};UserName={2};Password={3};Port={4};charset=euckr;allow user variables=true;", ConfigurationManager.AppSettings["TemplateServer"], strSchemaDbName, ConfigurationManager.AppSettings["CloudAdminUser"], ConfigurationManager.AppSettings["CloudAdminPassword"], ConfigurationManager.AppSettings["TemplatePort"]));
             commStruct = new MySqlCommand();
             commStruct.Connection = connStruct;
             adapterStruct = new MySqlDataAdapter(commStruct);
@@ -314,9 +329,9 @@ namespace update2
                             }
                             else
                             {
-                                // All other types are sent as text, so a null in such a column is
-                                // inserted as an empty string.
-                                comm.Parameters.AddWithValue("@" + dtStruct.Columns[j].ColumnName, dr[j].ToString());
+                                // All other types are sent as they were read, so a null stays NULL
+                                // and a flag or a blob keeps its value.
+                                comm.Parameters.AddWithValue("@" + dtStruct.Columns[j].ColumnName, dr[j]);
                             }
                         }
 
@@ -333,7 +348,12 @@ namespace update2
                             parameterlist += "\n" + comm.Parameters.Count + "|" + par.ParameterName + " = " + par.Value;
                         }
                         exception("dt라인넘버:" + i + "?\n" + parameterlist + "\n" + strTableName + "|" + dtStruct.Columns[0].ColumnName + "(" + dtStruct.Columns[0].DataType.Name + ") " + dr[0].ToString() + "    " + err.Message + "(" + i + ")\n" + err.ToString());
-                        comm.ExecuteNonQuery();
+                        // A second failure of the row is not logged again, and the next rows go on.
+                        try
+                        {
+                            comm.ExecuteNonQuery();
+                        }
+                        catch { }
                     }
                 }
             }

@@ -13,8 +13,8 @@ CREATE TABLE Cash (idx INT PRIMARY KEY, cname VARCHAR(50), amount DECIMAL(12,2))
 INSERT INTO Cash VALUES (1, '현금', 0), (2, '카드', 0);
 CREATE TABLE Check_db (idx INT PRIMARY KEY, version VARCHAR(20), checked DATETIME);
 INSERT INTO Check_db VALUES (1, '2015.1', '2015-01-01 00:00:00');
-CREATE TABLE Item (idx INT PRIMARY KEY, name VARCHAR(50));
-INSERT INTO Item VALUES (1, '기본품목'), (2, '소모품');
+CREATE TABLE Item (idx INT PRIMARY KEY, name VARCHAR(50), memo VARCHAR(100), used TINYINT(1));
+INSERT INTO Item VALUES (1, '기본품목', NULL, 1), (2, '소모품', '낱개', 0);
 CREATE TABLE Part (idx INT PRIMARY KEY, name VARCHAR(50));
 INSERT INTO Part VALUES (1, '본사'), (2, '영업부');
 CREATE TABLE Products_punit (idx INT PRIMARY KEY, unit VARCHAR(20), rate DOUBLE);

@@ -1,12 +1,11 @@
 -- STAND-IN cloud tenant server data (stubs/README.md), loaded by stubs/mariadb.sh on port 11000 after
--- easy_init.sql: the accounts the code names, a login for each tenant database (so DB_Create_AWS leaves
--- mysql.user, a view in MariaDB 10.11, alone) and the KT customer's database, which exists already.
+-- easy_init.sql: the accounts the code names, a login for each tenant database without its grant (so
+-- DB_Create_AWS leaves mysql.user, a view in MariaDB 10.11, alone and writes the grant) and the KT customer's
+-- database, which exists already.
 CREATE OR REPLACE USER 'app_user'@'%' IDENTIFIED BY '<db-password-2>';
 GRANT ALL ON *.* TO 'app_user'@'%';
 CREATE OR REPLACE USER 'hanbit_aws'@'%' IDENTIFIED BY 'DB_PASSWORD_PLACEHOLDER';
-GRANT ALL ON hanbit_aws.* TO 'hanbit_aws'@'%';
 CREATE OR REPLACE USER 'daehan_kt'@'%' IDENTIFIED BY 'DB_PASSWORD_PLACEHOLDER';
-GRANT ALL ON daehan_kt.* TO 'daehan_kt'@'%';
 
 DROP DATABASE IF EXISTS hanbit_aws;
 DROP DATABASE IF EXISTS daehan_kt;
