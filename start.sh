@@ -10,7 +10,7 @@ app=$here/install/$edition
 dotnet build "$here/update2.csproj" -nologo -v q
 mkdir -p "$app"
 cp "$here"/bin/Debug/net48/*.dll "$here/bin/Debug/net48/update2.exe" "$app/"
-sed -e 's|http://www.salesdesk.example/download/program/|http://127.0.0.1:8765/download/program/|' \
+sed -e 's|https://www.salesdesk.example/download/program/|http://127.0.0.1:8765/download/program/|' \
     -e 's|https://www.salesdesk.example/notice_main_update.php|http://127.0.0.1:8765/notice.html|' \
     -e 's|203.0.113.10|127.0.0.1|; s|203.0.113.20|127.0.0.1|' \
     "$here/bin/Debug/net48/update2.exe.config" > "$app/update2.exe.config"

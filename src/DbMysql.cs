@@ -35,7 +35,7 @@ namespace update2
             // logged and yields false.
             try
             {
-                string constr = "SERVER=" + ConfigurationManager.AppSettings["CentralServer"] + ";Database=easypanme;Uid=app_user;Pwd=<db-password-1>;allow user variables=true;charset=utf8;";
+                string constr = "SERVER=" + ConfigurationManager.AppSettings["CentralServer"] + ";Database=easypanme;Uid=" + ConfigurationManager.AppSettings["CentralUser"] + ";Pwd=" + ConfigurationManager.AppSettings["CentralPassword"] + ";allow user variables=true;charset=utf8;";
 
                 conn = new MySqlConnection();
                 com = new MySqlCommand();
