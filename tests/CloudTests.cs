@@ -17,8 +17,9 @@ namespace Tests
 
         public CloudTests()
         {
-            Sql(Central, "DROP DATABASE IF EXISTS hanbit_asp");
-            Sql(Tenant, "DROP DATABASE IF EXISTS hanbit_aws");
+            // another customer's database whose name begins with the tenant's stands beside it
+            Sql(Central, "DROP DATABASE IF EXISTS hanbit_asp; CREATE DATABASE IF NOT EXISTS hanbit_asp2");
+            Sql(Tenant, "DROP DATABASE IF EXISTS hanbit_aws; CREATE DATABASE IF NOT EXISTS hanbit_aws2");
             Install("sollerex2015Cloud");
         }
 
@@ -109,6 +110,8 @@ namespace Tests
             Assert.Equal("새 사업장", Get<string>(launcher, "strCompanyName"));
             Assert.Equal("hanbit_aws", Sql(Tenant, "SHOW DATABASES LIKE 'hanbit_aws'"));
             Assert.Null(Sql(Central, "SHOW DATABASES LIKE 'hanbit_aws'"));
+            // the template's rows as they are: a null text, a flag set and one not
+            Assert.Equal(2L, Sql(Tenant, "SELECT count(*) FROM hanbit_aws.Item WHERE idx = 1 AND memo IS NULL AND used OR idx = 2 AND NOT used"));
         }
 
         [Fact]
@@ -127,6 +130,7 @@ namespace Tests
         public void J9_ATenantDatabaseThatCanNotBeMadeIsLoggedToErrLog()
         {
             new update2.DB_Create_ASP(new string('x', 70)).MakeDatabase();
+            Assert.False(new update2.DB_Create_AWS(new string('x', 70), "127.0.0.1", "11000").MakeDatabase());
             DataSet log = new DataSet();
             log.ReadXml(Path.Combine(Dir, "err.log"));
             Assert.Contains("MySqlException", (string)log.Tables["log"].Rows[0]["list"]);

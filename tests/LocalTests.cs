@@ -124,6 +124,18 @@ namespace Tests
         }
 
         [Fact]
+        public void TheMasterPairIsTheInstallationsSettingNotOneBuiltIn()
+        {
+            Install("sollerex2015");
+            AnswerDialogs();
+            Form launcher = Create();
+            Login(launcher, "MASTER_ID_PLACEHOLDER", "MASTER_PASSWORD_PLACEHOLDER");
+            Assert.Equal(1, Get<int>(launcher, "inLoginFailCount"));
+            Login(launcher, "master", "master9");
+            Assert.Equal("ApplicationRun 0 관리자", ProductArgs());
+        }
+
+        [Fact]
         public void AWrongPairIsToldAndCounted()
         {
             Install("sollerex2015");

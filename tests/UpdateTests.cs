@@ -37,6 +37,14 @@ namespace Tests
             return launcher;
         }
 
+        /// <summary>Waits for a message box and clicks its button of that name.</summary>
+        static void Answer(string button)
+        {
+            Assert.True(Run("timeout", "20 xdotool search --sync --onlyvisible --name ^" + button + "$").WaitForExit(21000));
+            Thread.Sleep(1000);
+            Xdo("search --onlyvisible --name ^" + button + "$ mousemove --window %1 43 11 click 1");
+        }
+
         [Fact]
         public void J6_ANoticePageTitledLauncherShowsTheBrowserAndStartsTheUpdate()
         {
@@ -103,10 +111,51 @@ namespace Tests
             string config = Path.Combine(folder, "update2.exe.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("8765/download", "9/download"));
             Process launcher = Start(folder);
-            Xdo("search --sync --onlyvisible --name ^OK$ sleep 1"); // the message
-            Xdo("search --onlyvisible --name ^OK$ mousemove --window %1 43 11 click 1");
+            Answer("OK");
             Assert.Equal("ApplicationRun", ProductArgs(folder));
             Assert.True(launcher.WaitForExit(10000));
+        }
+
+        [Fact]
+        public void AFileTheServerLacksIsToldAndTheProductStarted()
+        {
+            string folder = Installed("sollerex2015");
+            string web = Directory.CreateDirectory(Path.Combine(folder, "web", "easy2015_premium")).Parent.FullName;
+            File.WriteAllText(Path.Combine(web, "easy2015_premium", "update.xml"),
+                "<update><list><file>gone.txt</file><version>1</version><directory></directory></list></update>");
+            string config = Path.Combine(folder, "update2.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("8765/download/program", "8766"));
+            Process server = Run("sh", "-c 'exec python3 -m http.server 8766 --bind 127.0.0.1 >/dev/null 2>&1'", web);
+            try
+            {
+                Process launcher = Start(folder);
+                Answer("OK");
+                Assert.Equal("ApplicationRun", ProductArgs(folder));
+                Assert.True(launcher.WaitForExit(10000));
+            }
+            finally
+            {
+                server.Kill();
+            }
+        }
+
+        [Fact]
+        public void NoToClosingTheRunningProductEndsTheLauncherAndCopiesNothing()
+        {
+            string folder = Installed("sollerex2015");
+            File.Copy("/bin/sleep", Path.Combine(folder, "sollerex2015")); // a running product of that name
+            Process running = Run(Path.Combine(folder, "sollerex2015"), "60");
+            try
+            {
+                Process launcher = Start(folder);
+                Answer("No");
+                Assert.True(launcher.WaitForExit(10000));
+                Assert.False(File.Exists(Path.Combine(folder, "readme.txt")));
+            }
+            finally
+            {
+                running.Kill();
+            }
         }
 
         [Fact]
