@@ -34,7 +34,7 @@ namespace update2
             this.panelPointChanger = new TransPanel(this.components);
             this.panelFormBuy = new TransPanel(this.components);
             this.panelTitleBar = new TransPanel(this.components);
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelVersion = new System.Windows.Forms.Label();
             this.panelExit = new TransPanel(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.panelNoLogin)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.btnStart)).BeginInit();
@@ -191,7 +191,7 @@ namespace update2
             this.transHome.Name = "transHome";
             this.transHome.Size = new System.Drawing.Size(195, 102);
             this.transHome.TabIndex = 9;
-            this.transHome.Click += new System.EventHandler(this.transPanel4_Click);
+            this.transHome.Click += new System.EventHandler(this.transHome_Click);
             // 
             // panelBuyHistory
             // 
@@ -226,7 +226,7 @@ namespace update2
             // panelTitleBar
             // 
             this.panelTitleBar.BackColor = System.Drawing.Color.Transparent;
-            this.panelTitleBar.Controls.Add(this.label1);
+            this.panelTitleBar.Controls.Add(this.labelVersion);
             this.panelTitleBar.Cursor = System.Windows.Forms.Cursors.Default;
             this.panelTitleBar.Location = new System.Drawing.Point(0, 0);
             this.panelTitleBar.Name = "panelTitleBar";
@@ -236,16 +236,16 @@ namespace update2
             this.panelTitleBar.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panelTitleBar_MouseMove);
             this.panelTitleBar.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panelTitleBar_MouseUp);
             // 
-            // label1
+            // labelVersion
             // 
-            this.label1.AutoSize = true;
-            this.label1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(17)))), ((int)(((byte)(35)))), ((int)(((byte)(55)))));
-            this.label1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(154)))), ((int)(((byte)(153)))), ((int)(((byte)(149)))));
-            this.label1.Location = new System.Drawing.Point(142, 10);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(35, 12);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "V1.12";
+            this.labelVersion.AutoSize = true;
+            this.labelVersion.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(17)))), ((int)(((byte)(35)))), ((int)(((byte)(55)))));
+            this.labelVersion.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(154)))), ((int)(((byte)(153)))), ((int)(((byte)(149)))));
+            this.labelVersion.Location = new System.Drawing.Point(142, 10);
+            this.labelVersion.Name = "labelVersion";
+            this.labelVersion.Size = new System.Drawing.Size(35, 12);
+            this.labelVersion.TabIndex = 0;
+            this.labelVersion.Text = "V1.12";
             // 
             // panelExit
             // 
@@ -255,7 +255,7 @@ namespace update2
             this.panelExit.Name = "panelExit";
             this.panelExit.Size = new System.Drawing.Size(40, 30);
             this.panelExit.TabIndex = 1;
-            this.panelExit.Click += new System.EventHandler(this.panel1_Click);
+            this.panelExit.Click += new System.EventHandler(this.panelExit_Click);
             // 
             // frmLauncher
             // 
@@ -316,6 +316,6 @@ namespace update2
         private System.Windows.Forms.WebBrowser browser;
         private System.Windows.Forms.PictureBox panelNoLogin;
         private System.Windows.Forms.PictureBox picture_NoLoading;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelVersion;
     }
 }

@@ -268,7 +268,7 @@ namespace update2
         }
 
         //로그인
-        private void panel1_Click(object sender, EventArgs e)
+        private void panelExit_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -438,7 +438,7 @@ namespace update2
             System.Diagnostics.Process.Start("explorer.exe", "https://www.salesdesk.example/html/07/01.php");
         }
 
-        private void transPanel4_Click(object sender, EventArgs e)
+        private void transHome_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("explorer.exe", "https://www.salesdesk.example/html/main/");
         }
