@@ -209,28 +209,28 @@ namespace update2
 
             try
             {
-                /// query2 문 만들기
+                /// query 문 만들기
                 comm.Parameters.Clear();
 
                 // Builds one parameterized insert from the template's columns. For columns idx and
                 // name on Item it becomes INSERT INTO Item (idx,name)  VALUES(@idx,@name) once
                 // Substring drops each trailing comma.
-                string query2 = "INSERT INTO " + strTableName + " (";
+                string query = "INSERT INTO " + strTableName + " (";
                 string valuesStr = " VALUES(";
 
                 foreach (DataColumn col in dtStruct.Columns)
                 {
-                    query2 += col.ColumnName + ",";
+                    query += col.ColumnName + ",";
                     valuesStr += "@" + col.ColumnName + ",";
                 }
 
-                query2 = query2.Substring(0, query2.Length - 1);
+                query = query.Substring(0, query.Length - 1);
                 valuesStr = valuesStr.Substring(0, valuesStr.Length - 1);
 
-                query2 += ") ";
+                query += ") ";
                 valuesStr += ") ";
 
-                comm.CommandText = query2 + valuesStr;
+                comm.CommandText = query + valuesStr;
 
 
                 ////사용자 데이터 불러오기
@@ -311,30 +311,30 @@ namespace update2
         /// <summary>
         /// 예외처리
         /// </summary>
-        /// <param name="ee"></param>
-        public void exception(string ee)
+        /// <param name="message"></param>
+        public void exception(string message)
         {
             // Appends a timestamped entry to err.log beside the executable by rewriting the whole
             // XML file. Any failure while logging is discarded.
             try
             {
-                DataSet ds2 = new DataSet();
+                DataSet ds = new DataSet();
                 if (new FileInfo(Application.StartupPath + "\\err.log").Exists)
                 {
-                    ds2.ReadXml(Application.StartupPath + "\\err.log");
+                    ds.ReadXml(Application.StartupPath + "\\err.log");
                 }
-                if (!ds2.Tables.Contains("log"))
+                if (!ds.Tables.Contains("log"))
                 {
-                    ds2.Tables.Add("log");
+                    ds.Tables.Add("log");
                 }
-                if (!ds2.Tables["log"].Columns.Contains("list"))
+                if (!ds.Tables["log"].Columns.Contains("list"))
                 {
-                    ds2.Tables["log"].Columns.Add("list");
+                    ds.Tables["log"].Columns.Add("list");
                 }
-                DataRow dr = ds2.Tables["log"].NewRow();
-                dr["list"] = DateTime.Now.ToString() + "\n" + ee;
-                ds2.Tables["log"].Rows.Add(dr);
-                ds2.WriteXml(Application.StartupPath + "\\err.log");
+                DataRow dr = ds.Tables["log"].NewRow();
+                dr["list"] = DateTime.Now.ToString() + "\n" + message;
+                ds.Tables["log"].Rows.Add(dr);
+                ds.WriteXml(Application.StartupPath + "\\err.log");
             }
             catch
             {

@@ -14,29 +14,29 @@ namespace update2
 {
     public static class classException
     {
-        public static void exception(string ee)
+        public static void exception(string message)
         {
             try
             {
-                DataSet ds2 = new DataSet();
+                DataSet ds = new DataSet();
                 // With no file yet the DataSet starts empty, and the checks below build the log
                 // table and list column on first use.
                 if (new FileInfo(Application.StartupPath + "\\err_update.log").Exists)
                 {
-                    ds2.ReadXml(Application.StartupPath + "\\err_update.log");
+                    ds.ReadXml(Application.StartupPath + "\\err_update.log");
                 }
-                if (!ds2.Tables.Contains("log"))
+                if (!ds.Tables.Contains("log"))
                 {
-                    ds2.Tables.Add("log");
+                    ds.Tables.Add("log");
                 }
-                if (!ds2.Tables["log"].Columns.Contains("list"))
+                if (!ds.Tables["log"].Columns.Contains("list"))
                 {
-                    ds2.Tables["log"].Columns.Add("list");
+                    ds.Tables["log"].Columns.Add("list");
                 }
-                DataRow dr = ds2.Tables["log"].NewRow();
-                dr["list"] = DateTime.Now.ToString() + "\n" + ee;
-                ds2.Tables["log"].Rows.Add(dr);
-                ds2.WriteXml(Application.StartupPath + "\\err_update.log");
+                DataRow dr = ds.Tables["log"].NewRow();
+                dr["list"] = DateTime.Now.ToString() + "\n" + message;
+                ds.Tables["log"].Rows.Add(dr);
+                ds.WriteXml(Application.StartupPath + "\\err_update.log");
             }
             catch
             {

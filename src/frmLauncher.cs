@@ -32,7 +32,7 @@ namespace update2
         Thread th;
         int all_file = 0;
 
-        Process[] aa;
+        Process[] processes;
 
         //사업자 정보
         String strCompanyName = "";
@@ -691,16 +691,16 @@ namespace update2
         {
             try
             {
-                aa = Process.GetProcesses();
-                foreach (Process a in aa)
+                processes = Process.GetProcesses();
+                foreach (Process process in processes)
                 {
-                    if (a.ProcessName == strExe)
+                    if (process.ProcessName == strExe)
                     {
                         if (System.Windows.Forms.DialogResult.Yes == MessageBox.Show("지금 프로그램이 실행중입니다. 업데이트를 할려면 프로그램을 종료해야 합니다.\n" +
                             "저장하지 않은 내용이 있다면 지금 저장하고 '예'를 선택해주십시요.\n" +
                             "지금종료하시겠습니까?", "경고", MessageBoxButtons.YesNo, MessageBoxIcon.Warning))
                         {
-                            a.Kill();
+                            process.Kill();
                         }
                         else
                         {
@@ -764,7 +764,7 @@ namespace update2
                     {
                         OledbConnect();
 
-                        string[] arrResult = this.DbCommanyInfo();
+                        string[] arrResult = this.DbCompanyInfo();
                         strCompanyName = arrResult[0];
                         strPersonName = arrResult[1];
                         strAddress = arrResult[2] + arrResult[3];
@@ -815,7 +815,7 @@ namespace update2
             return "0";
         }
 
-        private string[] DbCommanyInfo()
+        private string[] DbCompanyInfo()
         {
             /*
             [사업장명, 대표자, 주소1, 주소2] [aid, apass]
@@ -846,7 +846,7 @@ namespace update2
 
         private int DbUserLogin()
         {
-            int shuserto = -1;
+            int userNum = -1;
             try
             {
                 comm.Parameters.Clear();
@@ -858,7 +858,7 @@ namespace update2
                 {
                     try
                     {
-                        shuserto = Convert.ToInt32(read[0].ToString());
+                        userNum = Convert.ToInt32(read[0].ToString());
                     }
                     catch (Exception ex)
                     {
@@ -871,8 +871,8 @@ namespace update2
             {
                 classException.exception(ex.ToString());
             }
-            this.intUserNum = shuserto;
-            return shuserto;
+            this.intUserNum = userNum;
+            return userNum;
         }
 
         private void WriteDefaultProbeXml()
@@ -1129,7 +1129,7 @@ namespace update2
             {
                 MysqlConnect();
 
-                string[] arrResult = this.DbCommanyInfoCloud();
+                string[] arrResult = this.DbCompanyInfoCloud();
                 strCompanyName = arrResult[0];
                 strPersonName = arrResult[1];
                 strAddress = arrResult[2] + arrResult[3];
@@ -1179,7 +1179,7 @@ namespace update2
             return "0";
         }
 
-        private string[] DbCommanyInfoCloud()
+        private string[] DbCompanyInfoCloud()
         {
             /*
             [사업장명, 대표자, 주소1, 주소2] [aid, apass]
@@ -1210,7 +1210,7 @@ namespace update2
 
         private int DbUserLoginCloud()
         {
-            int shuserto = -1;
+            int userNum = -1;
             try
             {
                 Mycomm.Parameters.Clear();
@@ -1222,7 +1222,7 @@ namespace update2
                 {
                     try
                     {
-                        shuserto = Convert.ToInt32(read[0].ToString());
+                        userNum = Convert.ToInt32(read[0].ToString());
                     }
                     catch (Exception ex)
                     {
@@ -1235,8 +1235,8 @@ namespace update2
             {
                 classException.exception(ex.ToString());
             }
-            this.intUserNum = shuserto;
-            return shuserto;
+            this.intUserNum = userNum;
+            return userNum;
         }
 
         private void frmLauncher_FormClosed(object sender, FormClosedEventArgs e)
