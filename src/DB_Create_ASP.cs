@@ -7,7 +7,6 @@
  * settingData, then closes both connections. Errors go to err.log.
  */
 using System;
-using System.Linq;
 using MySql.Data.MySqlClient;
 using System.Windows.Forms;
 using System.IO;
@@ -27,7 +26,6 @@ namespace update2
 
         string strSchemaDbName = "easy_init";
         string strDbName = "";
-        string strMessage = "";
         public DB_Create_ASP(string astrDbName)
         {
             strDbName = astrDbName;
@@ -176,7 +174,7 @@ namespace update2
 
 
             // Sets regdate on every copied Admin row to the current server time.
-            comm.CommandText = string.Format("UPDATE Admin SET regdate=now();");
+            comm.CommandText = "UPDATE Admin SET regdate=now();";
             comm.ExecuteNonQuery();
 
             connStruct.Close();

@@ -8,7 +8,6 @@
  * connections. Errors go to err.log.
  */
 using System;
-using System.Linq;
 using MySql.Data.MySqlClient;
 using System.Windows.Forms;
 using System.IO;
@@ -229,7 +228,7 @@ namespace update2
 
 
             // Sets regdate on every copied Admin row to the current time of the tenant server.
-            comm.CommandText = string.Format("UPDATE Admin SET regdate=now();");
+            comm.CommandText = "UPDATE Admin SET regdate=now();";
             comm.ExecuteNonQuery();
 
             connStruct.Close();

@@ -7,9 +7,7 @@
 using System;
 using System.Configuration;
 using System.Data;
-using System.Windows.Forms;
 using MySql.Data.MySqlClient;
-using update2;
 
 namespace update2
 {
@@ -18,13 +16,7 @@ namespace update2
         MySqlConnection conn;
         MySqlCommand com;
         MySqlDataAdapter adapter;
-        string mdbpoint;
 
-        public string strWebId = "";
-
-        public DbMysql()
-        {
-        }
         /// <summary>
         /// 데이터베이스와 접속 합니다.
         /// </summary>

@@ -3,10 +3,8 @@
  * DataSet, so each call reads it, adds a row to its log table and rewrites the whole file. Any
  * failure while logging is discarded, so callers never see an exception from it.
  */
-using System.Linq;
 using System.Windows.Forms;
 using System.IO;
-using System.ServiceProcess;
 using System;
 using System.Data;
 

@@ -5,12 +5,10 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Net;
-using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Xml;
 using System.Threading;
-using System.Security.Cryptography;
 using System.Data.OleDb;
 using MySql.Data.MySqlClient;
 using Microsoft.Win32;
@@ -198,10 +196,9 @@ namespace update2
             {
                 return;
             }
-            Point newLocation = new Point(
+            this.Location = new Point(
                 this.Left + e.X - this.downPoint.X,
                 this.Top + e.Y - this.downPoint.Y);
-            this.Location = newLocation;
         }
 
         //아이디, 비밀번호
@@ -275,7 +272,7 @@ namespace update2
 
         private void frmLauncher_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 if (this.tbId.Focused)
                 {
@@ -338,7 +335,7 @@ namespace update2
             // 두번 로딩됨
             if (browserLoading > 1)
             {
-                if (browser.Document.Title.ToString() != "launcher")
+                if (browser.Document.Title != "launcher")
                 {
                     picture_NoLoading.Image =  update2.Properties.Resources.no_loading;
                     picture_NoLoading.InitialImage = update2.Properties.Resources.no_loading;
@@ -393,7 +390,7 @@ namespace update2
                         DialogResult = DialogResult.OK;
                         this.strUserName = this.tbId.Text;
                         System.Diagnostics.Process.Start(app + "\\" + strExe + ".exe",
-                            string.Format("ApplicationRun {0} {1}", this.intUserNum.ToString(), this.strUserName.Replace(" ", "|")));
+                            string.Format("ApplicationRun {0} {1}", this.intUserNum, this.strUserName.Replace(" ", "|")));
                         Close();
                     }
                     else if (inLoginFailCount == 2)
@@ -877,7 +874,7 @@ namespace update2
 
         private void WriteDefaultProbeXml()
         {
-            XmlTextWriter textWritingElement = new XmlTextWriter(Application.StartupPath.ToString() + "\\probe.xml", null);
+            XmlTextWriter textWritingElement = new XmlTextWriter(Application.StartupPath + "\\probe.xml", null);
             textWritingElement.Formatting = Formatting.Indented;
             textWritingElement.WriteStartDocument();
             textWritingElement.WriteStartElement("probe");
@@ -992,7 +989,7 @@ namespace update2
                 if (folder.ShowDialog() == DialogResult.OK)
                 {
                     DataSet ds = new DataSet("config");
-                    ds.ReadXml(Application.StartupPath.ToString() + "\\probe.xml");
+                    ds.ReadXml(Application.StartupPath + "\\probe.xml");
                     for (int k = 0; k < ds.Tables["office"].Rows.Count; k++)
                     {
                         if (ds.Tables["basic"].Rows[0]["select"].ToString() == ds.Tables["office"].Rows[k]["num"].ToString())
@@ -1001,7 +998,7 @@ namespace update2
                         }
                     }
                     mdbpoint = folder.SelectedPath + "\\office.mdb";
-                    ds.WriteXml(Application.StartupPath.ToString() + "\\probe.xml");
+                    ds.WriteXml(Application.StartupPath + "\\probe.xml");
                 }
                 else
                 {
@@ -1096,7 +1093,7 @@ namespace update2
                 databasePort = result.Rows[0]["port"].ToString();
 
                 ds_probe.Tables["basic"].Rows[0]["select"] = result.Rows[0]["num"];
-                ds_probe.WriteXml(Application.StartupPath.ToString() + "\\probe.xml");
+                ds_probe.WriteXml(Application.StartupPath + "\\probe.xml");
             }
 
             if (databaseType == "")
