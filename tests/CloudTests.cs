@@ -9,7 +9,7 @@ using static Tests.Launcher;
 
 namespace Tests
 {
-    /// <summary>The cloud edition (J5) against the stand-in MariaDB servers that stubs/mariadb.sh starts.</summary>
+    /// <summary>The cloud edition against the stand-in MariaDB servers that stubs/mariadb.sh starts.</summary>
     public class CloudTests : IDisposable
     {
         const string Central = "Server=127.0.0.1;Uid=app_user;Pwd=<db-password-1>;charset=utf8;";
@@ -45,7 +45,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J5_TheTenantDatabaseIsCreatedFromTheTemplateAndItsUserLogsIn()
+        public void TheTenantDatabaseIsCreatedFromTheTemplateAndItsUserLogsIn()
         {
             Customer("hanbit", "1");
             Form launcher = Create();
@@ -127,7 +127,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_ATenantDatabaseThatCanNotBeMadeIsLoggedToErrLog()
+        public void ATenantDatabaseThatCanNotBeMadeIsLoggedToErrLog()
         {
             new update2.DB_Create_ASP(new string('x', 70)).MakeDatabase();
             Assert.False(new update2.DB_Create_AWS(new string('x', 70), "127.0.0.1", "11000").MakeDatabase());

@@ -8,7 +8,7 @@ using static Tests.Launcher;
 
 namespace Tests
 {
-    /// <summary>The local editions: start (J1), office database (J2), company data (J3), login (J4), links (J8), error log (J9).</summary>
+    /// <summary>The local editions: start, office database, company data, login, links, error log.</summary>
     public class LocalTests : IDisposable
     {
         public void Dispose()
@@ -17,7 +17,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J1_StartShowsTheWindowThatMovesByTheTitleBarAndClosesByTheExitPanel()
+        public void StartShowsTheWindowThatMovesByTheTitleBarAndClosesByTheExitPanel()
         {
             Process launcher = Start(Installed("sollerex2015"));
             Xdo("mousemove 400 95 mousedown 1 mousemove 420 110 mousemove 450 145 mouseup 1");
@@ -43,7 +43,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J2_WithoutProbeXmlTheOfficeDatabaseBesideTheExeIsUsedAndADefaultProbeXmlWritten()
+        public void WithoutProbeXmlTheOfficeDatabaseBesideTheExeIsUsedAndADefaultProbeXmlWritten()
         {
             Install("sollerex2015");
             Form launcher = Create();
@@ -86,7 +86,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J3_TheCompanyDataIsReadAndLoginModeShowsTheIdAndPasswordFields()
+        public void TheCompanyDataIsReadAndLoginModeShowsTheIdAndPasswordFields()
         {
             Install("sollerex2015");
             Form launcher = Create();
@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J4_AUserTypesIdEnterPasswordEnterAndTheProductStartsWithTheirNumberAndName()
+        public void AUserTypesIdEnterPasswordEnterAndTheProductStartsWithTheirNumberAndName()
         {
             string folder = Installed("sollerex2015");
             Process launcher = Start(folder);
@@ -194,7 +194,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_EachLinkPanelHandsItsPageToExplorer()
+        public void EachLinkPanelHandsItsPageToExplorer()
         {
             Install("sollerex2015");
             string log = Path.Combine(Dir, "explorer.log");
@@ -220,7 +220,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_AnUnreadableOfficeDatabaseIsLoggedToErrUpdateLog()
+        public void AnUnreadableOfficeDatabaseIsLoggedToErrUpdateLog()
         {
             Install("sollerex2015");
             File.WriteAllText(Path.Combine(Dir, "other.mdb"), "not a database");

@@ -10,7 +10,7 @@ using static Tests.Launcher;
 
 namespace Tests
 {
-    /// <summary>The notice page (J6) and the update (J7) against the update server stand-in in stubs/web.</summary>
+    /// <summary>The notice page and the update against the update server stand-in in stubs/web.</summary>
     public class UpdateTests : IDisposable
     {
         public UpdateTests()
@@ -46,7 +46,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J6_ANoticePageTitledLauncherShowsTheBrowserAndStartsTheUpdate()
+        public void ANoticePageTitledLauncherShowsTheBrowserAndStartsTheUpdate()
         {
             Form launcher = Shown();
             Assert.True(Get<Control>(launcher, "browser").Visible);
@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_ChangedFilesAreCopiedIntoTheProgramFolderAndTempIsEmptied()
+        public void ChangedFilesAreCopiedIntoTheProgramFolderAndTempIsEmptied()
         {
             File.WriteAllText(Path.Combine(Dir, "update.xml"), "<update>" +
                 "<list><file>update.xml</file><version>2026.01.01</version><directory></directory></list>" +
