@@ -1,4 +1,4 @@
--- STAND-IN central server data (stubs/README.md), loaded by stubs/mariadb.sh on port 3306 after
+-- STAND-IN central server data (README.md), loaded by stubs/mariadb.sh on port 3306 after
 -- easy_init.sql: the members and their monthly subscriptions (easypanme) and the accounts the code names.
 DROP DATABASE IF EXISTS easypanme;
 DROP DATABASE IF EXISTS hanbit_asp;

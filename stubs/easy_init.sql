@@ -1,4 +1,4 @@
--- STAND-IN template database easy_init (stubs/README.md), loaded into both stand-in MariaDB servers by
+-- STAND-IN template database easy_init (README.md), loaded into both stand-in MariaDB servers by
 -- stubs/mariadb.sh. DB_Create_ASP and DB_Create_AWS copy every table's definition from it and seed
 -- Admin, Cash, Check_db, Item, Part, Products_punit and com_code.
 DROP DATABASE IF EXISTS easy_init;

@@ -1,7 +1,7 @@
 #!/bin/sh
-# STAND-IN database servers (stubs/README.md): starts two MariaDB servers on this machine, the central
+# STAND-IN database servers (README.md): starts two MariaDB servers on this machine, the central
 # server on port 3306 and the cloud tenant server on port 11000, each with its own datadir and socket
-# under ${STUB_DB_DIR:-/tmp/update2-mariadb} (old_mode NO_NULL_COLLATION_IDS, which MySql.Data 6.9 needs to
+# under ${STUB_DB_DIR:-/tmp/update2-mariadb} (old_mode NO_NULL_COLLATION_IDS, which MySql.Data needs to
 # read SHOW COLLATION), and loads their stand-in data anew (easy_init.sql, then
 # central.sql or tenant.sql). Needs Debian's mariadb-server; run as root.
 set -e

@@ -1,4 +1,4 @@
--- STAND-IN cloud tenant server data (stubs/README.md), loaded by stubs/mariadb.sh on port 11000 after
+-- STAND-IN cloud tenant server data (README.md), loaded by stubs/mariadb.sh on port 11000 after
 -- easy_init.sql: the accounts the code names, a login for each tenant database without its grant (so
 -- DB_Create_AWS leaves mysql.user, a view in MariaDB 10.11, alone and writes the grant) and the KT customer's
 -- database, which exists already.
